@@ -1,0 +1,18 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CloseCameraStep : TutorialStep
+{
+    public override IEnumerator DoStep()
+    {
+        SetTimestamp();
+
+        while (!Input.GetKeyUp(KeyCode.E))
+        {
+            yield return null;
+        }
+
+        yield return WaitForTimestamp();
+    }
+}
