@@ -241,7 +241,7 @@ public class GameSaveManager : MonoBehaviour
     /// <summary>
     /// Load in the quality, sound and resolution settings associated with the inbyout menu
     /// </summary>
-    void LoadPlayerPrefs()
+    public void LoadPlayerPrefs()
     {
         //QUALITY
         //0 Very low, 1 Low, 2 Normal, 3 High
