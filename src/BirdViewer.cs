@@ -48,7 +48,7 @@ public class BirdViewer : MonoBehaviour
         previous.gameObject.SetActive(index > 0);
         next.gameObject.SetActive(index < (m_itemList.Count - 1));
 
-        ShowBird(m_itemList[i].Item, m_itemList[i].Unlocked, animate);
+        ShowBird(m_itemList[index].Item, m_itemList[index].Unlocked, animate);
     }
 
     void ShowBird(BirdPageDatabaseItem item, bool unlocked, bool animate)

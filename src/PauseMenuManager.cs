@@ -67,6 +67,7 @@ public class PauseMenuManager : MonoBehaviour
     {
         pauseMenu.SetActive(false);
         Instance = this;
+        GameIsPaused = false;
         // Menu music is paused when gameplay starts and resumed only while the pause menu is open.
         AudioManager.instance.Pause("MenuMusic", true);
         // The spare listener stays off during play and is turned on only while other scenes are
