@@ -29,14 +29,6 @@ public class AsyncLoadingManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     /// <summary>
     /// Replace loads the scene alone, otherwise it is loaded over the current ones
     /// </summary>

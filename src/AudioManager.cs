@@ -28,14 +28,6 @@ public class AudioManager : MonoBehaviour
         }
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
-
     /// <summary>
     /// Resume carries on from where the sound was paused, otherwise it starts from the beginning
     /// </summary>

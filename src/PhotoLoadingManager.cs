@@ -28,14 +28,6 @@ public class PhotoLoadingManager : MonoBehaviour
         LoadImages();
     }
 
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     /// <summary>
     /// Loads N.png in the order of N, so 10.png comes after 9.png
     /// </summary>

@@ -33,14 +33,6 @@ public class UIManager : MonoBehaviour
         SetCameraUIEnabled(false);
     }
 
-    private void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     /// <summary>
     /// Key up, not down, so these match what the tutorial steps wait for
     /// </summary>

@@ -35,14 +35,6 @@ public class UnlockManager : MonoBehaviour
         EvaluateObjects();
     }
 
-    private void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     /// <summary>
     /// Unlocks what the camera sees, saves, and starts the end card once the last bird is in
     /// </summary>

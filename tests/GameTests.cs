@@ -166,6 +166,8 @@ public class GameTests : Play
         Assert.False(Find<Transform>("BirdPrevious").gameObject.activeSelf);
         Assert.Contains("BirdName: LOCKED\n  BirdSprite: Bird_Locked\n  BirdDescription: ???", Screen("click BirdNext"));
         Assert.Contains("BirdName: Sparrow", Screen("click BirdPrevious"));
+        Find<BirdViewer>("BirdViewer").ShowPrev();
+        Assert.Contains("BirdName: LOCKED", Screen());
         Assert.DoesNotContain("BirdName", Screen("click BirdClose\nwait 0.3"));
 
         Run("click PhotoTile(Clone)");

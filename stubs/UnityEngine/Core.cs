@@ -37,7 +37,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         A,
         D,
         E,
@@ -135,7 +134,6 @@ namespace UnityEngine
     {
         None,
         Locked,
-        Confined,
     }
 
     public static class Cursor
@@ -317,16 +315,10 @@ namespace UnityEngine
         {
             return max <= min ? min : s_random.Next(min, max);
         }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)s_random.NextDouble() * (max - min);
-        }
     }
 
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Rad2Deg = 180f / MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
 
@@ -335,7 +327,6 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Round(f);
         public static float Abs(float f) => MathF.Abs(f);
         public static float Sin(float f) => MathF.Sin(f);
-        public static float Min(float a, float b) => MathF.Min(a, b);
         public static float Clamp(float value, float min, float max) => MathF.Max(min, MathF.Min(max, value));
     }
 }

@@ -75,7 +75,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Running { get; private set; }
 
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount { get; private set; }
 
         internal static string CurrentScene
         {
@@ -132,7 +132,7 @@ namespace UnityEngine
             pending.ForEach(a => a());
 
             Physics.UpdateTriggers();
-            foreach (Behaviour b in LiveBehaviours().Where(b => b.isActiveAndEnabled && !b.m_started))
+            foreach (Behaviour b in LiveBehaviours())
             {
                 if (b.isActiveAndEnabled && !b.m_started)
                 {

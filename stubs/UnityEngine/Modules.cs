@@ -303,11 +303,6 @@ namespace UnityEngine
             Enter(name + "=" + (value ? "true" : "false"));
         }
 
-        public bool GetBool(string name)
-        {
-            return m_bools.TryGetValue(name, out bool value) && value;
-        }
-
         public void Play(string stateName)
         {
             CurrentState = stateName;
@@ -353,11 +348,6 @@ namespace UnityEngine
         {
             isPlaying = isPlaying || m_paused;
             m_paused = false;
-        }
-
-        public void Stop()
-        {
-            isPlaying = m_paused = false;
         }
     }
 

@@ -34,11 +34,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : other == null && m_destroyed;
@@ -235,11 +230,6 @@ namespace UnityEngine
             return m_components.OfType<T>().FirstOrDefault();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentsInChildren<T>().FirstOrDefault();
-        }
-
         /// <summary>
         /// The components of type T on this object and below it, in hierarchy order.
         /// </summary>
@@ -256,11 +246,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return gameObject.transform; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
         }
 
         public override string name
@@ -348,16 +333,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return m_parent == null ? this : m_parent.root; }
-        }
-
-        public int childCount
-        {
-            get { return m_children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return m_children[index];
         }
 
         public Vector3 position

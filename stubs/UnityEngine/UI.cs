@@ -186,7 +186,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public bool horizontal = true;
         public bool vertical = true;
-        public float scrollSensitivity = 1f;
 
         public void OnBeginDrag(PointerEventData eventData)
         {
@@ -203,7 +202,7 @@ namespace UnityEngine.UI
 
         public void OnScroll(PointerEventData data)
         {
-            Move(new Vector2(0, -data.scrollDelta.y * scrollSensitivity));
+            Move(new Vector2(0, -data.scrollDelta.y));
         }
 
         private void Move(Vector2 delta)
