@@ -194,14 +194,6 @@ namespace UnityEngine
             get { return m_active && !m_destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        /// <summary>
-        /// The scene the object's root belongs to.
-        /// </summary>
-        public string scene
-        {
-            get { return transform.root.gameObject.m_scene; }
-        }
-
         public void SetActive(bool value)
         {
             if (m_active != value)
