@@ -49,7 +49,6 @@ namespace UnityEngine
         internal object m_wait;
         internal int m_waitFrame;
         internal float m_until;
-        internal bool m_finished;
     }
 
     /// <summary>
@@ -269,7 +268,6 @@ namespace UnityEngine
                 {
                     WaitForSeconds _ => Time.time >= c.m_until,
                     AsyncOperation op => op.isDone,
-                    Coroutine other => other.m_finished,
                     _ => true,
                 };
                 if (ready)
@@ -318,7 +316,6 @@ namespace UnityEngine
                 c.m_until = current is WaitForSeconds w ? Time.time + w.m_seconds : 0;
                 return;
             }
-            c.m_finished = true;
             s_coroutines.Remove(c);
         }
 
