@@ -292,7 +292,6 @@ namespace UnityEngine
                 catch (Exception e)
                 {
                     Debug.LogError(e);
-                    moved = false;
                     c.m_stack.Clear();
                     break;
                 }
