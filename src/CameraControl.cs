@@ -112,7 +112,7 @@ public class CameraControl : MonoBehaviour
     public void SwitchCameras()
     {
         // Opening switches at once; closing is deferred to CloseCamera, so pressing again
-        // mid-close starts a second coroutine.
+        // mid-close starts a second coroutine, which closes to the same state.
         if (!cameraVeiw.enabled)
         {
             cameraVeiw.enabled = !cameraVeiw.enabled;
@@ -153,9 +153,9 @@ public class CameraControl : MonoBehaviour
             yield return null;
         }
 
-        // Swap cameras, Toggle animation
-        cameraVeiw.enabled = !cameraVeiw.enabled;
-        normalVeiw.enabled = !normalVeiw.enabled;
+        // Back to the normal camera, Toggle animation
+        cameraVeiw.enabled = false;
+        normalVeiw.enabled = true;
         UIManager.Instance.SetCameraUIEnabled(cameraVeiw.enabled);
     }
     #endregion
@@ -176,7 +176,7 @@ public class CameraControl : MonoBehaviour
         float ratio = cameraVeiw.aspect;
         cameraVeiw.aspect = 1.0f;
 
-        // A new render texture is made on every photo and is never released here.
+        // A new render texture is made on every photo and destroyed once it has been read.
         RenderTexture rt = new RenderTexture(500, 500, 16);
 
         // The camera renders into the texture only while targetTexture is set; it is cleared below
@@ -194,6 +194,7 @@ public class CameraControl : MonoBehaviour
 
         cameraVeiw.aspect = ratio;
         cameraVeiw.targetTexture = null;
+        Destroy(rt);
     }
 
     /// <summary>

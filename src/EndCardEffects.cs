@@ -68,9 +68,9 @@ public class EndCardEffects : MonoBehaviour
     /// </summary>
     public IEnumerator TransitionIn()
     {
+        KillTween();
         m_lerpComplete = false;
 
-        KillTween();
         // The mask is reset to full size before tweening so repeated calls always start from the
         // same point.
         m_maskObject.sizeDelta = m_targetSize;
@@ -79,8 +79,8 @@ public class EndCardEffects : MonoBehaviour
                               .SetUpdate(true)
                               .OnComplete(CompleteLerp);
 
-        // The coroutine only ends when the tween completes; killing it with complete set to true
-        // still fires OnComplete.
+        // The coroutine only ends when this tween completes; the previous one, killed above with
+        // complete set to true, fires OnComplete before the flag is cleared.
         while (!m_lerpComplete)
         {
             yield return null;

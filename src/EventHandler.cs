@@ -211,6 +211,9 @@ public class EventHandler : MonoBehaviour
         else
         {
             Debug.Log(responce);
+            m_messageText = string.Empty;
+            m_bytes = null;
+            SendComplete?.Invoke(false);
             m_overlay.Close();
         }
     }

@@ -56,15 +56,15 @@ public class TutorialManager : MonoBehaviour
 
             yield return m_tutorialSteps[i].DoStep();
 
+            if (m_tutorialSteps[i].ShowStep())
+            {
+                m_animator.SetTrigger(POPDOWN);
+            }
+
             // Current step says we should back up one
             if (m_tutorialSteps[i].StepBack())
             {
                 i -= 2;
-            }
-
-            if (m_tutorialSteps[i].ShowStep())
-            {
-                m_animator.SetTrigger(POPDOWN);
             }
 
             yield return waitForSeconds;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using Assets.Pixelation.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
@@ -202,6 +203,20 @@ public class GameTests : Play
         Run("click ShareClose\nclick PhotoClose\nclick CollectionsExit\nwait 0.2\nclick RevokeAccess");
         Assert.Empty(GameSaveManager.Instance.SaveData.at);
         Assert.Contains("OpenURL", Run(open));
+    }
+
+    [Fact]
+    public void ShareWithAStaleSavedTokenReportsTheFailedUpload()
+    {
+        SaveData save = TutorialDone();
+        save.at = save.ats = save.dn = Encoding.Unicode.GetBytes("stale");
+        Saved(save);
+        Photo(1);
+        Run("click Collection\nwait 1.5\nclick PhotoTile(Clone)\nclick Share\nwait 0.2");
+        bool? sent = null;
+        EventHandler.Instance.SendComplete += success => sent = success;
+        Assert.Contains("Invalid or expired token.", Run("click ShareSend\nwait 0.2"));
+        Assert.False(sent);
     }
 
     [Fact]

@@ -333,6 +333,11 @@ namespace UnityEngine
                 return;
             }
             GameObject go = obj as GameObject;
+            if (go == null && !(obj is Component))
+            {
+                obj.m_destroyed = true;
+                return;
+            }
             List<Component> components = go != null ? go.GetComponentsInChildren<Component>().ToList() : new List<Component> { (Component)obj };
             var objects = go != null ? components.OfType<Transform>().Select(t => t.gameObject).ToList() : new List<GameObject>();
             foreach (Behaviour b in components.OfType<Behaviour>().Where(b => b.m_awoken))

@@ -130,7 +130,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys a GameObject (with its children) or a component at the end of the frame.
+        /// Destroys a GameObject (with its children), a component or an asset such as a texture at the end
+        /// of the frame.
         /// </summary>
         public static void Destroy(Object obj)
         {
