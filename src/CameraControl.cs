@@ -247,7 +247,6 @@ public class CameraControl : MonoBehaviour
     {
         string timeStamp = System.DateTime.Now.ToString("dd-mm-yyyy-hh-mm-ss");
         string fileName = "Screenshot" + timeStamp + ".png";
-        string pathToSave = fileName;
 
         // Should take a screenshot at the end of the frame so disabling the UI will stop it in the screenshot
         cameraUI.enabled = false;
@@ -301,7 +300,7 @@ public class CameraControl : MonoBehaviour
         // The ray starts at this object and must hit the target's own collider first; anything in
         // between, or a collider on a child, counts as not seen.
         Ray ray = new Ray(this.transform.position, (other.position - this.transform.position).normalized);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
 
         if (Physics.Raycast(ray, out hit))
         {
@@ -324,9 +323,9 @@ public class CameraControl : MonoBehaviour
 
         // Angle between forward and the direction to the target, in degrees from 0 to 180; with
         // limit 45 this is a 90-degree cone.
-        float processing = Vector3.Angle(this.transform.forward, toVector);
+        float angle = Vector3.Angle(this.transform.forward, toVector);
 
-        return processing < limit;
+        return angle < limit;
     }
     #endregion
 }
