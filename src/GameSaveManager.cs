@@ -246,8 +246,6 @@ public class GameSaveManager : MonoBehaviour
         //QUALITY
         //0 Very low, 1 Low, 2 Normal, 3 High
         int quality = PlayerPrefs.GetInt("Quality", 2);
-        // Stored values are linear 0 to 1; Log times 20 turns them into decibels, e.g. 0.5 gives
-        // about -13.9. A value of 0 gives negative infinity.
         QualitySettings.SetQualityLevel(quality);
 
         //AUDIO
@@ -257,6 +255,8 @@ public class GameSaveManager : MonoBehaviour
             float musicf = PlayerPrefs.GetFloat("MusicVolume", 1f);
             float soundf = PlayerPrefs.GetFloat("SoundVolume", 1f);
             
+            // Stored values are linear 0 to 1; Log times 20 turns them into decibels, e.g. 0.5
+            // gives about -13.9. A value of 0 gives negative infinity.
             audioMixer.SetFloat("MusicVolume", Mathf.Log(musicf) * 20);
             audioMixer.SetFloat("SoundVolume", Mathf.Log(soundf) * 20); 
             audioMixer.SetFloat("MasterVolume", Mathf.Log(masterf) * 20);
